@@ -49,7 +49,8 @@ public class DialogueBubble : MonoBehaviour
 		DeadRegret,
 		DeadCareless,
 		Share,
-		CustomCamera
+		CustomCamera,
+		GameOver
 	}
 
 	void Awake ()

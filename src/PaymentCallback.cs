@@ -1,4 +1,3 @@
-using HE.GameLib;
 using UnityEngine;
 
 

@@ -1,0 +1,5 @@
+public enum GroundType
+{
+	Normal,
+	Balance
+}
