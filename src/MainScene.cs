@@ -22,9 +22,10 @@ public static class MainScene
 
 	// Player.FixedUpdate gives the player v = (1, 1.5) * F / mass with F = 5 + 20 * Force / 100, and
 	// Force climbs 65 a second while held. Landing back at its own height, a jump carries
-	// 3 F^2 / (mass^2 * 9.81 * gravityScale) to the right: 2.2 units for a 0.6 s hold, 3.1 for 0.8 s,
-	// 4.3 for 1.0 s. Ground.AdjustPosition leaves 2 to 4.5 units from where the player stands to the
-	// next land's centre (0.7 past the land's edge, and within one screen width of its left edge).
+	// 3 F^2 / (mass^2 * 9.81 * gravityScale) to the right: 2.1 units for a 0.6 s hold, 3.1 for 0.8 s,
+	// 4.2 for 1.0 s. Ground.AdjustPosition leaves about 1.5 to 4.5 units from where the player stands
+	// to the next land's centre (0.7 past the land's edge, and within one screen width of its left
+	// edge); the one step up of 0.8 (the second ground) takes a hold of 0.7 s or more.
 	const float PlayerMass = 3.4f;
 	const float PlayerGravityScale = 2f;
 
@@ -49,8 +50,9 @@ public static class MainScene
 
 		GameObject redPoint = Sprite2D ("RedPoint", prefabs, 0, 0, 20, 20).gameObject;
 		redPoint.AddComponent<Animator> ();
-		// Reaches 0.1 above the land's top, so a player standing over it touches it.
-		Box (redPoint, 0.2f, 0.4f, 0.1f, true);
+		// Reaches 0.25 above the land's top, 0.2 higher than the LandTrigger: a player coming down
+		// on it scores the perfect before the landing kills the marker.
+		Box (redPoint, 0.2f, 0.6f, 0.05f, true);
 		RedPoint red = redPoint.AddComponent<RedPoint> ();
 		red.Glow = Sprite2D ("Glow", prefabs, 0, 0, 100, 100).gameObject;
 		red.Score = Sprite2D ("ScorePlusOne", prefabs, 0, 0, 80, 50).gameObject;
@@ -489,7 +491,7 @@ public static class MainScene
 	}
 
 	// A ground prefab with one land: the land's solid box, its kinematic body, the "LandTrigger"
-	// child just over its top, and the Left and Right markers at its top corners (scaled with it).
+	// child on its top (0.05 above it, so a player standing there touches it), and the Left and Right markers at its top corners (scaled with it).
 	static GameObject GroundPrefab (string name, Transform prefabs, GroundType type, GameObject redPoint)
 	{
 		GameObject go = Child (name, prefabs);
@@ -507,7 +509,7 @@ public static class MainScene
 		land.RedPoint = redPoint;
 
 		GameObject trigger = Child ("LandTrigger", landGo.transform, 0, LandH);
-		Box (trigger, LandW, 0.2f, 0, true);
+		Box (trigger, LandW, 0.2f, -0.05f, true);
 		trigger.AddComponent<LandTrigger> ().Ground = ground;
 
 		ground.Lands = new List<Land> { land };
