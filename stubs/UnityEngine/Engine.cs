@@ -90,12 +90,6 @@ namespace UnityEngine.Hosting
 				Input.s_Held = Input.s_Down = press;
 				Input.s_Up = !press;
 			}
-			if (s_ClickButton != null)
-			{
-				Button b = s_ClickButton;
-				s_ClickButton = null;
-				if (b.isActiveAndEnabled && b.interactable) Guard(b.onClick.Invoke);
-			}
 			while (s_PendingStart.Count > 0)
 			{
 				MonoBehaviour[] starting = s_PendingStart.ToArray();
@@ -107,6 +101,13 @@ namespace UnityEngine.Hosting
 					MethodInfo start = MonoBehaviour.Find(mb.GetType(), "Start", false);
 					if (start != null && mb.Run(start, null) is System.Collections.IEnumerator routine) mb.Begin(routine, "Start");
 				}
+			}
+			// The click is handled after this frame's Starts, so what it wakes starts on the next frame.
+			if (s_ClickButton != null)
+			{
+				Button b = s_ClickButton;
+				s_ClickButton = null;
+				if (b.isActiveAndEnabled && b.interactable) Guard(b.onClick.Invoke);
 			}
 			double step = Time.fixedDeltaTime;
 			while (s_FixedTime + step <= s_Time + Epsilon)
