@@ -71,6 +71,9 @@ public class PanelGameHome : MonoBehaviour
                 {
                     this.m_PromotionLinkUrl = linkUrl;
                     this.m_PromotionImageTexture = texture;
+                    ImgShare.SetActive(false);
+                    ImgPromotion.SetActive(true);
+                    this.m_IsPromotion = true;
                     RoleManager.Instance.Player.SetActive(false);
                     Hide(false);
                     HEGspKit.DC101("Promotion", "Show", string.Empty);

@@ -1,6 +1,7 @@
 // Part of the stand-in for the Unity engine: WWW, a real HTTP GET through .NET's HttpClient
-// (which honours the standard http_proxy setting), polled by the frame loop.
+// (through the proxy that the standard http_proxy setting names when the request starts), polled by the frame loop.
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -9,8 +10,8 @@ namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		static readonly HttpClient s_Client = new HttpClient();
 		readonly Task m_Request;
+		readonly int m_Frame = Time.frameCount;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
 
@@ -24,7 +25,9 @@ namespace UnityEngine
 		{
 			try
 			{
-				using HttpResponseMessage response = await s_Client.GetAsync(url).ConfigureAwait(false);
+				string proxy = Environment.GetEnvironmentVariable("http_proxy");
+				using var client = new HttpClient(new HttpClientHandler { Proxy = string.IsNullOrEmpty(proxy) ? HttpClient.DefaultProxy : new WebProxy(proxy) });
+				using HttpResponseMessage response = await client.GetAsync(url).ConfigureAwait(false);
 				m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 				if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
@@ -48,7 +51,8 @@ namespace UnityEngine
 				return t;
 			}
 		}
-		public override bool keepWaiting => !isDone;
+		// From the frame after the request on, a poll waits for its end, so a run repeats exactly.
+		public override bool keepWaiting => Time.frameCount == m_Frame || !m_Request.Wait(-1);
 		public void Dispose() { }
 	}
 }
