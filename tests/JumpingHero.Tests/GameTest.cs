@@ -16,6 +16,8 @@ public abstract class GameTest : IDisposable
 
 	protected void Load(int seed = 1)
 	{
+		// The promotion's requests go to this machine only: a closed port unless a test starts the stand-in server.
+		if (Environment.GetEnvironmentVariable("http_proxy") == null) Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
 		Engine.Reset(seed, DataPath);
 		MainScene.Load();
 		Engine.Step();
