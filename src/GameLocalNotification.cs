@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using UnityEngine.iOS;
 
 public class GameLocalNotification :MonoBehaviour{
 	
@@ -33,6 +34,8 @@ public class GameLocalNotification :MonoBehaviour{
 
 	void CleanNotification(){
 
+		NotificationServices.ClearLocalNotifications ();
+		NotificationServices.CancelAllLocalNotifications ();
 	}
 
 
@@ -51,6 +54,7 @@ public class GameLocalNotification :MonoBehaviour{
 
 	public static void NotificationMessage(string message,DateTime newDate, bool isRepeatDay){
 		if(newDate>System.DateTime.Now){
+			NotificationServices.ScheduleLocalNotification (new LocalNotification { fireDate = newDate, alertBody = message, repeatInterval = isRepeatDay ? CalendarUnit.Day : 0 });
 		}
 	}
 }
