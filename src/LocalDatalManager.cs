@@ -53,8 +53,8 @@ public class LocalDatalManager : MonoBehaviour
         }
         set
         {
-            // Reads the stored best before writing, so the score report and achievement trigger
-            // below receive the previous best, not the new value.
+            // Reads the stored best before writing; the score report and achievement trigger
+            // below receive this game's score.
             int lastScore = ObscuredPrefs.GetInt(KBestScore);
             if (value > lastScore)
             {
@@ -66,9 +66,9 @@ public class LocalDatalManager : MonoBehaviour
             {
                 GameManager.Instance.OverBest = false;
             }
-            PriteRen.ReportScore(lastScore, ConfigManager.Instance.RankId);
+            PriteRen.ReportScore(value, ConfigManager.Instance.RankId);
 
-            AchievementsManager.Instance.TriggerByType("typePointsList", lastScore);
+            AchievementsManager.Instance.TriggerByType("typePointsList", value);
         }
     }
 

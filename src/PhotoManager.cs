@@ -83,6 +83,23 @@ public class PhotoManager : MonoBehaviour
 
     public void CaptureGameOverScreen()
     {
+        if (m_HasDealedGameOver)
+        {
+            return;
+        }
+        m_HasDealedGameOver = true;
+        m_CurType = DialogueBubble.DialogType.GameOver;
+        DialogueBubble.DialogType type = DialogueBubble.DialogType.DeadRegret;
+        if (ScoreManager.Instance.Score > DialogueBubble.Instance.LastBestScore)
+        {
+            type = DialogueBubble.DialogType.DeadBreakRecord;
+        }
+        else if (ScoreManager.Instance.Score == 0)
+        {
+            type = DialogueBubble.DialogType.DeadCareless;
+        }
+        DialogueBubble.Instance.ShowDialogue(type);
+        StartCoroutine(CaptureScreenshot(new Rect(0, 0, Camera.main.pixelWidth, Camera.main.pixelHeight), GetPhotoPath(type.ToString())));
     }
 
     public void CaptureCustomScreen()
@@ -119,6 +136,7 @@ public class PhotoManager : MonoBehaviour
         screenShot.ReadPixels(rect, 0, 0);
         screenShot.Apply();
         Debug.Log("CaptureScreenshot name is " + fileName);
+        File.WriteAllBytes(fileName, screenShot.EncodeToPNG());
 
         // Frees the previous texture so only one capture stays in memory.
         if (LastTexture != null)
