@@ -40,16 +40,18 @@ public class LayerPhotoAlbum : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Init reads this cached transform, so Start must have run before the first Show.
+        // Init takes this transform itself when the first Show comes before Start.
         m_ContainerTransform = Container.transform;
         Hashtable btns = new Hashtable();
         btns.Add("BtnClosePhotoAlbum", "Button");
         btns.Add("BtnPhotoDel", "Button");
+        btns.Add("BtnShareInPhotoAlbum", "Button");
         foreach (DictionaryEntry entry in btns)
         {
             string btnName = entry.Key as string;
             string btnType = entry.Value as string;
-            GameObject btnObj = GameObject.Find(btnName);
+            // Found under Btns: GameObject.Find misses the ones an empty album hid at its first Show.
+            GameObject btnObj = Btns.FindChild(btnName).gameObject;
             if (btnType == "Button")
             {
                 Button btn = btnObj.GetComponent<Button>();
@@ -166,6 +168,10 @@ public class LayerPhotoAlbum : MonoBehaviour
         m_ScreenWidth = m_ScreenHeight * Camera.main.aspect;
         m_ImgWidth = m_ImgWidth * m_ScreenWidth / 560;
         m_CurPage = 1;
+        if (m_ContainerTransform == null)
+        {
+            m_ContainerTransform = Container.transform;
+        }
         // Page n targets this x minus Screen.width * (n - 1).
         ContainerInitPosX = m_ContainerTransform.position.x;
         m_ImgHashData = new Hashtable();

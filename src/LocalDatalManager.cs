@@ -175,9 +175,9 @@ public class LocalDatalManager : MonoBehaviour
     {
         string s = ObscuredPrefs.GetString(KPhotoAblum);
         string[] lis = s.Split(',');
-        // Trims only when the stored count exceeds CustomPhotoMax, and then drops just the oldest
-        // entry (lis[0]) and its PNG before appending.
-        if (lis.Length > ConfigManager.Instance.CustomPhotoMax)
+        // Once the stored count reaches CustomPhotoMax, drops the oldest entry (lis[0]) and its PNG
+        // before appending, so the album keeps at most CustomPhotoMax photos.
+        if (lis.Length >= ConfigManager.Instance.CustomPhotoMax)
         {
             // File name must match what PhotoManager.CaptureCustomScreen writes: "Gameshot" +
             // CustomCamera + timestamp.

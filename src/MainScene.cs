@@ -366,7 +366,7 @@ public static class MainScene
 		layerSetting.BtnLink = Btn ("BtnLink", layerSetting.Btns, 0, 0).gameObject;
 		layerSetting.BtnIAPRestore = Btn ("BtnRestoreInSetting", layerSetting.Btns, 0, -300).gameObject;
 
-		// Asleep until its first Show (nothing shows it: BtnPhotoAlbum is not wired).
+		// Asleep until its first Show (BtnPhotoAlbum).
 		GameObject album = Panel ("LayerPhotoAlbum", canvas, false);
 		LayerPhotoAlbum layerPhotoAlbum = album.AddComponent<LayerPhotoAlbum> ();
 		layerPhotoAlbum.BgImg = Img ("BgImg", album.transform, 0, 0, 1080, 1920);

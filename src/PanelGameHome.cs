@@ -44,6 +44,7 @@ public class PanelGameHome : MonoBehaviour
 		itemsTable.Add("BtnSetting", "Button");
 		itemsTable.Add("BtnRole", "Button");
 		itemsTable.Add("BtnShareInHome", "Button");
+		itemsTable.Add("BtnPhotoAlbum", "Button");
 
 		foreach (DictionaryEntry item in itemsTable)
 		{

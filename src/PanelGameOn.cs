@@ -16,6 +16,7 @@ public class PanelGameOn : MonoBehaviour
 	void Start()
 	{
 		Hashtable itemsTable = new Hashtable();
+		itemsTable.Add("BtnPhotoInGameOn", "Button");
 		foreach (DictionaryEntry item in itemsTable)
 		{
 			string itemName = item.Key as string;

@@ -118,6 +118,7 @@ public class PhotoManager : MonoBehaviour
         yield return new WaitForEndOfFrame();
         screenShot.ReadPixels(rect, 0, 0);
         screenShot.Apply();
+        File.WriteAllBytes(fileName, screenShot.EncodeToPNG());
         Debug.Log("CaptureScreenshot name is " + fileName);
 
         // Frees the previous texture so only one capture stays in memory.
