@@ -135,7 +135,6 @@ public class PhotoManager : MonoBehaviour
         yield return new WaitForEndOfFrame();
         screenShot.ReadPixels(rect, 0, 0);
         screenShot.Apply();
-        File.WriteAllBytes(fileName, screenShot.EncodeToPNG());
         Debug.Log("CaptureScreenshot name is " + fileName);
         File.WriteAllBytes(fileName, screenShot.EncodeToPNG());
 
