@@ -148,6 +148,8 @@ public static class MainScene
 		WeatherControl weatherControl = Root ("WeatherControl").AddComponent<WeatherControl> ();
 		GameObject mountains = Child ("Mountains", weatherControl.transform, 0, -3);
 		weatherControl.MountainHM = mountains.AddComponent<HELevelManager> ();
+		// Pinned 2 above the screen's bottom edge.
+		mountains.AddComponent<AlignmentLayout> ().position = new Vector2 (0, 2);
 		GameObject mountainLayer = Child ("MountainLayer", mountains.transform);
 		mountainLayer.AddComponent<HESceneryLayer> ();
 		for (int i = 0; i < 2; i++)

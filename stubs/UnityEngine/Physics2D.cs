@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: plain 2D physics of world-axis boxes (gravity, landing on tops, triggers).
+// Part of the stand-in for the Unity engine: plain 2D physics of world-axis boxes (gravity, landing on tops, tipping off edges, triggers).
 using System.Collections.Generic;
 using UnityEngine.Hosting;
 
@@ -60,6 +60,9 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+		// A top that rose under a body since the last step (a moving ground) may hold it up to Sink deep;
+		// a body whose centre is past an edge tips off it at TipSpeed.
+		const float Sink = 0.05f, TipSpeed = 0.5f;
 		internal static readonly HashSet<(Collider2D, Collider2D)> s_Overlaps = new HashSet<(Collider2D, Collider2D)>();
 
 		static bool Overlap(Bounds a, Bounds b)
@@ -122,6 +125,7 @@ namespace UnityEngine
 			if (body.isKinematic || body.velocity.y > 0) return;
 			float lift = 0;
 			bool landed = false;
+			Bounds rest = default(Bounds);
 			for (int i = 0; i < own.Count; i++)
 			{
 				Bounds was = before[i], now = own[i].bounds;
@@ -130,14 +134,15 @@ namespace UnityEngine
 					if (other.isTrigger || other.transform.IsChildOf(t)) continue;
 					Bounds o = other.bounds;
 					float top = o.max.y;
-					if (was.min.y < top - 1e-4f || now.min.y > top || now.min.x >= o.max.x || now.max.x <= o.min.x) continue;
-					if (!landed || top - now.min.y > lift) lift = top - now.min.y;
+					if (was.min.y < top - Sink || now.min.y > top || now.min.x >= o.max.x || now.max.x <= o.min.x) continue;
+					if (!landed || top - now.min.y > lift) { lift = top - now.min.y; rest = o; }
 					landed = true;
 				}
 			}
 			if (!landed) return;
 			t.position += new Vector3(0, lift, 0);
-			body.velocity = Vector2.zero;
+			// A body whose centre is past the edge it came down on does not rest there: it tips off that edge.
+			body.velocity = new Vector2(t.position.x < rest.min.x ? -TipSpeed : t.position.x > rest.max.x ? TipSpeed : 0, 0);
 			body.angularVelocity = 0;
 		}
 	}
