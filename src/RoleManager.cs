@@ -113,6 +113,7 @@ public class RoleManager : MonoBehaviour
 		if (ownRoleCount == 1)
 		{
 			rand = ConfigManager.Instance.FirstGachaRangeList[Random.Range(0, ConfigManager.Instance.FirstGachaRangeList.Length)];
+			GameManager.Instance.IsNewRoleInGacha = !LocalDatalManager.Instance.IsRoleUnlock(rand);
 			LocalDatalManager.Instance.UnlockRole(rand);
 			return rand;
 		}
@@ -126,17 +127,17 @@ public class RoleManager : MonoBehaviour
 
 		foreach(CustomData role in RoleList)
 		{
-			// Entries 0 and 1 are never added to the pool. Each remaining index appears
-			// role.Weight times, so a weight of 3 makes it three times as likely as a weight of 1.
+			// Entries 0 and 1 are never added to the pool. Each remaining index appears weight
+			// times: role.Weight, or rollAddWeight when that role is already owned.
 			if(index > 1)
 			{
 				int weight = role.Weight;
-				if (LocalDatalManager.Instance.IsRoleUnlock(index+1))
+				if (LocalDatalManager.Instance.IsRoleUnlock(index))
 				{
 					weight = rollAddWeight;
 				}
 				
-				for (int i = 0; i < role.Weight; i++)
+				for (int i = 0; i < weight; i++)
 				{
 					randomList.Add(index);
 				}

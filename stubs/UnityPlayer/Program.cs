@@ -31,8 +31,8 @@ static class Program
 			switch (parts[0])
 			{
 				case "click": if (!Engine.Click(arg)) Console.WriteLine("no active button " + arg); break;
-				case "press": Engine.Press(); Engine.Step(); break;
-				case "release": Engine.Release(); Engine.Step(); break;
+				case "press": Pointer(arg); Engine.Press(); Engine.Step(); break;
+				case "release": Pointer(arg); Engine.Release(); Engine.Step(); break;
 				case "hold": Engine.Press(); Engine.Run(Seconds(arg)); Engine.Release(); Engine.Step(); break;
 				case "wait": Engine.Run(Seconds(arg)); break;
 				case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
@@ -50,6 +50,13 @@ static class Program
 	static float Seconds(string s)
 	{
 		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	// "X Y", optional: the pointer's screen position from this press or release on.
+	static void Pointer(string arg)
+	{
+		string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (xy.Length == 2) Engine.MousePosition = new Vector3(Seconds(xy[0]), Seconds(xy[1]), 0);
 	}
 
 	static string P(Vector3 v)
