@@ -103,6 +103,8 @@ namespace UnityEngine.Hosting
 				}
 			}
 			// The click is handled after this frame's Starts, so what it wakes starts on the next frame.
+			// What it wakes again (already started) also first updates on the next frame, as in Unity.
+			List<MonoBehaviour> updating = Started();
 			if (s_ClickButton != null)
 			{
 				Button b = s_ClickButton;
@@ -118,7 +120,7 @@ namespace UnityEngine.Hosting
 				s_InFixed = false;
 				Physics2D.Simulate((float)step);
 			}
-			Broadcast("Update");
+			Broadcast("Update", updating);
 			foreach (Pending p in s_Invokes.OrderBy(p => p.Due).ToArray())
 			{
 				if (p.Due > s_Time + Epsilon) continue;
@@ -156,13 +158,18 @@ namespace UnityEngine.Hosting
 			}
 		}
 
-		static void Broadcast(string message)
+		static List<MonoBehaviour> Started()
 		{
 			var scripts = new List<MonoBehaviour>();
 			foreach (GameObject go in s_Objects)
 				foreach (Component c in go.m_Components)
 					if (c is MonoBehaviour mb && mb.m_Started && mb.m_Live) scripts.Add(mb);
-			foreach (MonoBehaviour mb in scripts)
+			return scripts;
+		}
+
+		static void Broadcast(string message, List<MonoBehaviour> scripts = null)
+		{
+			foreach (MonoBehaviour mb in scripts ?? Started())
 				if (mb.m_Live && !mb.m_Destroyed) mb.Call(message, null, false);
 		}
 

@@ -240,6 +240,7 @@ public class CoinsAndRolesTests : GameTest
 		Assert.Equal(MusicType.MusicGame, AudioManager.Instance.MusicType);
 		Engine.Click("BtnRole");
 		Engine.Run(1);
+		Assert.Equal("2/21", T("TextCount"));
 		Engine.Click("BtnChooseLeft");
 		Engine.Run(1);
 		Assert.Equal("1/21", T("TextCount"));
