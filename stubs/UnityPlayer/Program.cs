@@ -83,7 +83,7 @@ static class Program
 			if (skin != null)
 				Console.WriteLine("weather " + o.name + ": " + (sr != null ? (sr.sprite != null ? sr.sprite.name : "-") : (image.overrideSprite != null ? image.overrideSprite.name : "-")));
 		}
-		if (RoleManager.Instance != null && RoleManager.Instance.Player != null)
+		if (RoleManager.Instance != null && RoleManager.Instance.Player != null && RoleManager.Instance.Player.activeInHierarchy)
 			Console.WriteLine("player " + P(RoleManager.Instance.PlayerTransform.position));
 		if (MapGenerator.Instance != null)
 			foreach (GameObject ground in MapGenerator.Instance.GroundList)
