@@ -13,30 +13,10 @@ public class CoinsAndRolesTests : GameTest
 	static Button B(string name) { return Active(name).GetComponent<Button>(); }
 	static string Name(int i) { return Localizatron.Instance.Translate(RoleManager.Instance.RoleList[i].Name); }
 
-	static void Fall()
-	{
-		Engine.Click("BtnStart");
-		Engine.Run(1);
-		Engine.Press();
-		Engine.Run(1.3f);
-		Engine.Release();
-		Engine.Run(3);
-	}
-
-	static void Swipe(float from, float to)
-	{
-		Engine.MousePosition = new Vector3(from, 960, 0);
-		Engine.Press();
-		Engine.Run(0.2f);
-		Engine.MousePosition = new Vector3(to, 960, 0);
-		Engine.Release();
-		Engine.Run(2);
-	}
-
 	[Fact]
 	public void GiftShowsItsCoinsClosesOnAPressAfterTheRevealAndWaits()
 	{
-		Fall();
+		PlayToFall(0);
 		Assert.True(Engine.Click("BtnGift"));
 		int coins = Data.Coin;
 		Assert.InRange(coins, 60, 120);
@@ -62,7 +42,7 @@ public class CoinsAndRolesTests : GameTest
 	[Fact]
 	public void GiftRangesAndWaitsFollowTheDaysCountAcrossTheRollover()
 	{
-		Fall();
+		PlayToFall(0);
 		PanelGameOver over = UIManager.Instance.PanelGameOver.GetComponent<PanelGameOver>();
 		int[] waits = { 300, 1800, 21600, 21600 };
 		for (int times = 0; times < waits.Length; times++)
@@ -99,7 +79,7 @@ public class CoinsAndRolesTests : GameTest
 	public void DrawUnlocksAndShowsARoleThenSelectPlaysIt()
 	{
 		Data.Coin = 200;
-		Fall();
+		PlayToFall(0);
 		Assert.True(B("BtnGacha").interactable);
 		Engine.Click("BtnGacha");
 		Engine.Click("BtnCloseGacha");
@@ -186,10 +166,7 @@ public class CoinsAndRolesTests : GameTest
 		Engine.Click("LayerCoin");
 		Assert.Null(Active("LayerShop"));
 		Engine.Run(1);
-		Engine.Press();
-		Engine.Run(1.3f);
-		Engine.Release();
-		Engine.Run(3);
+		Hold(1.3f, 3);
 		Assert.True(Engine.Click("BtnMovie"));
 		Assert.False(Data.EnableMusic);
 		Engine.Run(0.1f);
@@ -230,9 +207,9 @@ public class CoinsAndRolesTests : GameTest
 		Assert.Equal("3/21", T("TextCount"));
 		Assert.Equal(Name(2), T("TextName"));
 		Assert.False(B("BtnSelectRole").interactable);
-		Swipe(700, 640);
+		Swipe(700, 640, 2);
 		Assert.Equal("5/21", T("TextCount"));
-		Swipe(400, 460);
+		Swipe(400, 460, 2);
 		Assert.Equal("3/21", T("TextCount"));
 		Engine.Key(KeyCode.Escape);
 		Assert.Null(Active("PanelRole"));
@@ -258,7 +235,7 @@ public class CoinsAndRolesTests : GameTest
 	[Fact]
 	public void UnpaidRoleStaysLocked()
 	{
-		Fall();
+		PlayToFall(0);
 		Engine.Click("BtnRoleOver");
 		Engine.Run(1);
 		Engine.Click("BtnChooseRight");
@@ -292,7 +269,7 @@ public class CoinsAndRolesTests : GameTest
 		Assert.Equal(0, role.childCount);
 		Assert.Equal(0, Data.Coin);
 		Engine.Click("BtnCloseRole");
-		Fall();
+		PlayToFall(0);
 		Engine.Click("LayerCoin");
 		HEGspKit.PaymentComplete(null, new HEGameLibEventArgs("gapjumpcoin002,Success"));
 		Assert.Equal(880, Data.Coin);

@@ -6,26 +6,6 @@ using Xunit;
 
 public class GameOverTests : GameTest
 {
-	static void Hold(float seconds, float after)
-	{
-		Engine.Press();
-		Engine.Run(seconds);
-		Engine.Release();
-		Engine.Step();
-		Engine.Run(after);
-	}
-
-	// From home: a round in which `land` jumps land (seed 1: a hold of 0.85 s reaches the next
-	// ground) and a hold of 1.4 s then overshoots and falls.
-	static void PlayToFall(int land)
-	{
-		Assert.True(Engine.Click("BtnStart"));
-		Engine.Run(1);
-		for (int i = 0; i < land; i++)
-			Hold(0.85f, 3);
-		Hold(1.4f, 4);
-	}
-
 	static int Count(string text)
 	{
 		return Engine.Log.Count(l => l.Contains(text));

@@ -18,18 +18,6 @@ public class PhotoTests : GameTest
 		return path;
 	}
 
-	static void Swipe(float fromX, float toX)
-	{
-		Vector3 centre = Engine.MousePosition;
-		Engine.MousePosition = new Vector3(fromX, 960, 0);
-		Engine.Press();
-		Engine.Run(0.2f);
-		Engine.MousePosition = new Vector3(toX, 960, 0);
-		Engine.Release();
-		Engine.Run(1);
-		Engine.MousePosition = centre;
-	}
-
 	static string LastShare()
 	{
 		return Engine.Log.Last(l => l.StartsWith("[HEPlatform] Share"));
@@ -48,10 +36,7 @@ public class PhotoTests : GameTest
 		LayerPhoto layer = UIManager.Instance.LayerPhoto;
 		Assert.True(layer.IsShowing);
 		Assert.False(UIManager.Instance.PanelGameOn.GetComponent<PanelGameOn>().BtnPhotoInGameOn.interactable);
-		Engine.Press();
-		Engine.Run(0.85f);
-		Engine.Release();
-		Engine.Run(1);
+		Hold(0.85f, 1);
 		Assert.InRange(RoleManager.Instance.PlayerTransform.position.x, stand.x - 0.05f, stand.x + 0.05f);
 		Assert.NotNull(Active("BtnClose"));
 		Assert.Null(Active("BtnWX0"));
@@ -69,10 +54,7 @@ public class PhotoTests : GameTest
 
 		Engine.Click("BtnClose");
 		Assert.False(layer.gameObject.activeSelf);
-		Engine.Press();
-		Engine.Run(0.85f);
-		Engine.Release();
-		Engine.Run(3);
+		Hold(0.85f, 3);
 		Assert.True(ScoreManager.Instance.Score > 0);
 		Engine.Click("BtnPhotoInGameOn");
 		Engine.Run(1.5f);
@@ -90,15 +72,15 @@ public class PhotoTests : GameTest
 		Assert.Equal("1/4", Album.LabelPage.text);
 		Engine.Click("BtnShareInPhotoAlbum");
 		Assert.Contains(", " + over + ", ", LastShare());
-		Swipe(900, 200);
+		Swipe(900, 200, 1);
 		Assert.Equal("2/4", Album.LabelPage.text);
 		Engine.Click("BtnShareInPhotoAlbum");
 		Assert.Contains(", " + newest + ", ", LastShare());
-		Swipe(200, 900);
+		Swipe(200, 900, 1);
 		Assert.Equal("1/4", Album.LabelPage.text);
-		Swipe(900, 200);
-		Swipe(900, 200);
-		Swipe(520, 560);
+		Swipe(900, 200, 1);
+		Swipe(900, 200, 1);
+		Swipe(520, 560, 1);
 		Assert.Equal("3/4", Album.LabelPage.text);
 
 		Engine.Click("BtnPhotoDel");
@@ -122,14 +104,8 @@ public class PhotoTests : GameTest
 		LocalDatalManager.Instance.AddCoin(100);
 		Engine.Click("BtnStart");
 		Engine.Run(1);
-		Engine.Press();
-		Engine.Run(0.85f);
-		Engine.Release();
-		Engine.Run(3);
-		Engine.Press();
-		Engine.Run(1.3f);
-		Engine.Release();
-		Engine.Run(4);
+		Hold(0.85f, 3);
+		Hold(1.3f, 4);
 		Engine.Click("BtnShareInOver");
 		Assert.Contains("[HEPlatform] ShareWithScreenshot(I scored " + ScoreManager.Instance.Score + "! Can you beat it?, " + ConfigManager.Instance.AppIOSDownLoadUrl + ")", Engine.Log);
 		Assert.True(ScoreManager.Instance.Score > 0);
@@ -170,7 +146,7 @@ public class PhotoTests : GameTest
 		Engine.Click("BtnPhotoAlbum");
 		Engine.Run(1);
 		AssertEmpty();
-		Swipe(900, 200);
+		Swipe(900, 200, 1);
 		Engine.Click("BtnClosePhotoAlbum");
 		Assert.False(Album.gameObject.activeSelf);
 

@@ -14,15 +14,6 @@ public class RoundTests : GameTest
 		Assert.Equal(GameManager.GameStatusType.GameOn, GameManager.Instance.GameStatus);
 	}
 
-	static void Hold(int frames)
-	{
-		Engine.Press();
-		for (int i = 0; i < frames; i++)
-			Engine.Step();
-		Engine.Release();
-		Engine.Step();
-	}
-
 	static GameObject Newest()
 	{
 		return MapGenerator.Instance.GroundList.Last();
@@ -80,7 +71,7 @@ public class RoundTests : GameTest
 			GameObject old = MapGenerator.Instance.GroundList[0], next = Newest();
 			int score = ScoreManager.Instance.Score;
 			float mountain = MountainX();
-			Hold(FramesToNewest());
+			Hold(FramesToNewest() * Engine.FrameTime);
 			Engine.Run(3);
 
 			Assert.InRange(ScoreManager.Instance.Score, score + 1, score + 2);
@@ -167,12 +158,12 @@ public class RoundTests : GameTest
 		// At seed 1 a coin hangs over the third gap, in the way of the jump to that ground.
 		for (int i = 0; i < 2; i++)
 		{
-			Hold(FramesToNewest());
+			Hold(FramesToNewest() * Engine.FrameTime);
 			Engine.Run(3);
 		}
 		GameObject coin = Engine.Objects.Single(o => o.activeInHierarchy && o.GetComponent<Coin>() != null);
 		Player player = RoleManager.Instance.PlayerComponent;
-		Hold(FramesToNewest());
+		Hold(FramesToNewest() * Engine.FrameTime);
 		for (int i = 0; i < 120 && !ScoreManager.Instance.HasTmpCoin; i++)
 			Engine.Step();
 

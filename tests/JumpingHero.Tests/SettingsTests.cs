@@ -9,16 +9,6 @@ public class SettingsTests : GameTest
 {
 	static LocalDatalManager Data => LocalDatalManager.Instance;
 
-	// Home, one landing, a fall: the game-over panel.
-	static void PlayToGameOver()
-	{
-		Engine.Click("BtnStart");
-		Engine.Run(1);
-		Engine.Press(); Engine.Run(0.85f); Engine.Release(); Engine.Run(2);
-		Engine.Press(); Engine.Run(1.3f); Engine.Release(); Engine.Run(4);
-		Assert.True(UIManager.Instance.PanelGameOver.activeInHierarchy);
-	}
-
 	static void OpenGift()
 	{
 		Assert.True(Engine.Click("BtnGift"));
@@ -68,7 +58,7 @@ public class SettingsTests : GameTest
 		Engine.Click("BtnStart");
 		Assert.False(audio.BtnEffect.isPlaying);
 		Engine.Run(1);
-		Engine.Press(); Engine.Run(1.3f); Engine.Release(); Engine.Step();
+		Hold(1.3f);
 		Assert.False(RoleManager.Instance.Player.GetComponent<Player>().JumpEffect.isPlaying);
 		Engine.Run(4);
 		Assert.False(audio.GameMusic.isPlaying);
@@ -103,7 +93,8 @@ public class SettingsTests : GameTest
 		Assert.Empty(NotificationServices.scheduledLocalNotifications);
 
 		// After a gift the next one is 300 s ahead; its close asks for permission.
-		PlayToGameOver();
+		PlayToFall(1);
+		Assert.True(UIManager.Instance.PanelGameOver.activeInHierarchy);
 		OpenGift();
 		Assert.Contains("[HEPlatform] RegistNotificationSettings()", Engine.Log);
 		Engine.Pause(true);
@@ -136,7 +127,8 @@ public class SettingsTests : GameTest
 		Assert.Equal(new[] { "" }, Data.GetPhotoAblumLis());
 		Assert.False(Data.IsUsedPromotion("com.example.app"));
 
-		PlayToGameOver();
+		PlayToFall(1);
+		Assert.True(UIManager.Instance.PanelGameOver.activeInHierarchy);
 		OpenGift();
 		Engine.Click("BtnSettingOver");
 		Engine.Run(0.5f);
