@@ -84,11 +84,11 @@ namespace UnityEngine
 					else if (c is Rigidbody2D rb) bodies.Add(rb);
 				}
 			}
-			foreach (Rigidbody2D body in bodies) Move(body, colliders, dt);
-
-			var now = new HashSet<(Collider2D, Collider2D)>();
 			var owners = new Dictionary<Collider2D, Rigidbody2D>();
 			foreach (Collider2D c in colliders) owners[c] = c.attachedRigidbody;
+			foreach (Rigidbody2D body in bodies) Move(body, colliders, owners, dt);
+
+			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
@@ -111,14 +111,14 @@ namespace UnityEngine
 			if (b.isActiveAndEnabled) b.gameObject.Send(message, a, true);
 		}
 
-		static void Move(Rigidbody2D body, List<Collider2D> colliders, float dt)
+		static void Move(Rigidbody2D body, List<Collider2D> colliders, Dictionary<Collider2D, Rigidbody2D> owners, float dt)
 		{
 			if (body.m_Destroyed || !body.gameObject.activeInHierarchy) return;
 			if (!body.isKinematic) body.velocity += gravity * body.gravityScale * dt;
 			var own = new List<Collider2D>();
 			var before = new List<Bounds>();
 			foreach (Collider2D c in colliders)
-				if (!c.isTrigger && ReferenceEquals(c.attachedRigidbody, body)) { own.Add(c); before.Add(c.bounds); }
+				if (!c.isTrigger && ReferenceEquals(owners[c], body)) { own.Add(c); before.Add(c.bounds); }
 			Transform t = body.transform;
 			t.position += (Vector3)(body.velocity * dt);
 			if (body.angularVelocity != 0) t.rotation = Quaternion.Euler(0, 0, t.rotation.eulerAngles.z + body.angularVelocity * dt);
