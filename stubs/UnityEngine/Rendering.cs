@@ -73,13 +73,6 @@ namespace UnityEngine
 		// Each renderer gets its own material on first use.
 		public Material material { get => m_Material ??= new Material(name + " (Instance)"); set => m_Material = value; }
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-
-		internal Vector3 LossyScale()
-		{
-			Vector3 s = Vector3.one;
-			for (Transform t = transform; t != null; t = t.parent) s = Vector3.Scale(s, t.localScale);
-			return s;
-		}
 	}
 
 	public class SpriteRenderer : Renderer
@@ -93,7 +86,7 @@ namespace UnityEngine
 			get
 			{
 				if (sprite == null) return new Bounds(transform.position, Vector3.zero);
-				Vector3 s = LossyScale(), abs = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+				Vector3 s = transform.lossyScale, abs = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
 				Bounds b = sprite.bounds;
 				return new Bounds(transform.position + Vector3.Scale(b.center, s), Vector3.Scale(b.size, abs));
 			}
