@@ -84,8 +84,12 @@ public class GameManager : MonoBehaviour
 	{
 		int coinCount = 0;
 		long lastGiftTime = LocalDatalManager.Instance.LastGiftTime;
-		// The gift day rolls over 10800 s (3 h) after the day start that DateTimeUtils reports.
+		// The gift day rolls over 10800 s (3 h) after the day start that DateTimeUtils reports;
+		// before that hour, the day that counts began at yesterday's rollover.
 		long todayRefreshGiftTime = DateTimeUtils.TodayStartTime () + 10800;
+		if (DateTimeUtils.GetTimeStamp (true) < todayRefreshGiftTime) {
+			todayRefreshGiftTime -= 86400;
+		}
 
 		if (lastGiftTime < todayRefreshGiftTime) {
 			LocalDatalManager.Instance.TodayGiftTimes = 0;

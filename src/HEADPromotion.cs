@@ -28,7 +28,7 @@ public class HEADPromotion : HESingleton<HEADPromotion>
 #endif
 
 #if UNITY_IOS
-        platform = "android";
+        platform = "ios";
 #endif
 
 #if UNITY_ANDROID
@@ -39,7 +39,7 @@ public class HEADPromotion : HESingleton<HEADPromotion>
         var w = new WWW("http://promotion.example/promotion.php?bundleId=com.example.JumpingHero_" + lan + "&platform=" + platform);
 
         yield return w;
-        if (!w.isDone)
+        if (!w.isDone || !string.IsNullOrEmpty(w.error))
         {
             Debug.Log("LoadRemoteConfig--->download failed");
             m_Delegate("failed", null, null, null);
@@ -53,6 +53,11 @@ public class HEADPromotion : HESingleton<HEADPromotion>
         }
 
         var data = MiniJSON.jsonDecode(w.text) as Hashtable;
+        if (data == null || data["ImageUrl"] == null)
+        {
+            m_Delegate("failed", null, null, null);
+            yield break;
+        }
 
         string linkUrl = data["LinkUrl"] as string;
         string imageUrl = data["ImageUrl"] as string;
@@ -90,7 +95,7 @@ public class HEADPromotion : HESingleton<HEADPromotion>
 
         var w = new WWW(imageUrl);
         yield return w;
-        if (!w.isDone)
+        if (!w.isDone || !string.IsNullOrEmpty(w.error))
         {
             Debug.Log("LoadRemoteImage--->download failed");
             m_Delegate("failed", null, null, null);

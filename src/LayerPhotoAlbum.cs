@@ -93,7 +93,10 @@ public class LayerPhotoAlbum : MonoBehaviour
         foreach (Transform tmpInfo in m_ContainerTransform)
         {
             // Destroy is deferred to the end of the frame, so old cells still count in childCount
-            // until then.
+            // until then. The sprite and texture GetSpriteByImagePath made for the cell go with it.
+            Sprite cellSprite = tmpInfo.GetChild(0).GetComponent<Image>().sprite;
+            Destroy(cellSprite.texture);
+            Destroy(cellSprite);
             Destroy(tmpInfo.gameObject);
         }
         m_ImgHashData.Clear();

@@ -323,7 +323,6 @@ public static class MainScene
 		panelShop.PanelGameOver = over;
 		Btn ("BtnCloseShop", shop.transform, -440, 820, 120, 120);
 		Btn ("Commodity", shop.transform, 0, 200, 600, 140);
-		Btn ("Entry", shop.transform, 0, 0, 600, 140);
 
 		Panel ("PanelNewRole", canvas, false).AddComponent<PanelNewRole> ();
 

@@ -109,7 +109,8 @@ public class PanelGacha : MonoBehaviour
 	
 	void Update()
 	{
-		if (IsShowing && Input.GetKeyDown(KeyCode.Escape))
+		// Escape, like BtnCloseGacha, waits for the roll to end.
+		if (IsShowing && BtnCloseGacha.interactable && Input.GetKeyDown(KeyCode.Escape))
 		{
 			Hide();
 		}

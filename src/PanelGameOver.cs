@@ -521,7 +521,8 @@ public class PanelGameOver : MonoBehaviour
     }
 
     /// <summary>
-    /// Exactly zero remaining still counts as waiting.
+    /// Exactly zero remaining still counts as waiting. The gift button is enabled only when ready,
+    /// also when the wait passed while the panel was hidden and Update did not run.
     /// </summary>
     void ComputeGiftLeftTime()
     {
@@ -530,6 +531,7 @@ public class PanelGameOver : MonoBehaviour
         m_GiftLeftTime = lastGiftTime + LocalDatalManager.Instance.GetGiftWaitTime() - DateTimeUtils.GetTimeStamp(true);
 
         m_CanAcceptGift = m_GiftLeftTime < 0;
+        EnableGiftTimeLabel(!m_CanAcceptGift);
     }
 
     /// <summary>

@@ -79,7 +79,8 @@ public class PanelGift : MonoBehaviour
             }
         }
 
-        if (IsShowing && Input.GetKeyDown(KeyCode.Escape))
+        // Escape, like a press, closes only once the reveal has ended.
+        if (IsShowing && m_CanClose && Input.GetKeyDown(KeyCode.Escape))
         {
             Hide();
         }
@@ -153,6 +154,8 @@ public class PanelGift : MonoBehaviour
         HEPlatform.RegistNotificationSettings();
 
         m_CanClose = false;
+        // The reveal's pending steps end with the panel; the next Show starts them again.
+        CancelInvoke();
 
         gameObject.SetActive(false);
         // Closing returns to the game-over panel, which re-runs its layout.

@@ -52,8 +52,8 @@ public class PanelShop : MonoBehaviour {
 			//点击返回主界面 
 			Hide ();
 			break;
-		case "Entry":
-			Debug.Log("Entry 被点击");
+		case "Commodity":
+			Debug.Log("Commodity 被点击");
 			break;
 		default:
 			Debug.Log ("未知的按钮");

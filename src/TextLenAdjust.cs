@@ -26,7 +26,7 @@ public class TextLenAdjust  {
 		CharacterInfo characterInfo;  
 		for (int i = 0; i < text.Length; i++)  
 		{  
-			font.GetCharacterInfo(text[i], out characterInfo, fontSize);  
+			font.GetCharacterInfo(text[i], out characterInfo, fontSize, style);  
 			// Width is the sum of glyph advances; an empty string gives 0.
 			textWidth += characterInfo.advance;  
 		}  

@@ -74,7 +74,10 @@ public class UITween : MonoBehaviour
 		}
 
 
-		yield return new WaitForSeconds(delaySeconds);
+		if (ignoreTimeScale)
+			yield return new WaitForSecondsRealtime(delaySeconds);
+		else
+			yield return new WaitForSeconds(delaySeconds);
 		foreach(Graphic ui in currentGraphics)
 		{
 			ui.CrossFadeAlpha(alpha, duration, ignoreTimeScale);

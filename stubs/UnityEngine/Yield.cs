@@ -15,6 +15,14 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
+	// Waits in unscaled time, so a time scale of zero does not hold it.
+	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		readonly float m_End;
+		public WaitForSecondsRealtime(float time) { m_End = Time.realtimeSinceStartup + time; }
+		public override bool keepWaiting => Time.realtimeSinceStartup < m_End;
+	}
+
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -36,7 +37,26 @@ public class CoinsAndRolesTests : GameTest
 		Assert.NotNull(Active("PanelGameOver"));
 		Assert.Null(Active("BtnGift"));
 		Assert.Equal(300, Data.GetGiftWaitTime());
+
+		// The wait passes during the next round, while the panel is hidden: the gift is the main
+		// action again, and it opens.
+		Assert.True(Engine.Click("BtnRestart"));
+		Engine.Run(1);
+		Data.LastGiftTime -= 301;
+		Hold(1.4f, 4);
+		Assert.True(B("BtnGift").interactable);
+		Assert.True(Engine.Click("BtnGift"));
+		Assert.NotNull(Active("PanelGift"));
 		Assert.Empty(Errors());
+	}
+
+	// Sets the local clock's zone so that it is now `hour` o'clock, through the standard TZ setting.
+	static void LocalHour(int hour)
+	{
+		int offset = ((hour - DateTime.UtcNow.Hour) % 24 + 24) % 24;
+		if (offset > 14) offset -= 24;
+		Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+		TimeZoneInfo.ClearCachedData();
 	}
 
 	[Fact]
@@ -56,18 +76,33 @@ public class CoinsAndRolesTests : GameTest
 			over.Show();
 			Assert.NotNull(Active("BtnGift"));
 		}
-		long rollover = DateTimeUtils.TodayStartTime() + 3 * 3600;
+		// The day rolls over at 3 a.m.: at 1 p.m. that is today's, at 1 a.m. yesterday's.
 		List<int> first = new List<int>(), later = new List<int>();
-		for (int i = 0; i < 400; i++)
+		string zone = Environment.GetEnvironmentVariable("TZ");
+		try
 		{
-			Data.TodayGiftTimes = 2;
-			Data.LastGiftTime = rollover - 1;
-			first.Add(GameManager.Instance.AcceptGift());
-			Assert.Equal(0, Data.TodayGiftTimes);
-			Data.LastGiftTime = rollover;
-			later.Add(GameManager.Instance.AcceptGift());
-			Assert.Equal(1, Data.TodayGiftTimes);
-			Assert.InRange(Data.LastGiftTime, Now - 5, Now);
+			foreach (int hour in new[] { 13, 1 })
+			{
+				LocalHour(hour);
+				Assert.Equal(hour, DateTime.Now.Hour);
+				long rollover = DateTimeUtils.TodayStartTime() + 3 * 3600 - (hour < 3 ? 86400 : 0);
+				for (int i = 0; i < 200; i++)
+				{
+					Data.TodayGiftTimes = 2;
+					Data.LastGiftTime = rollover - 1;
+					first.Add(GameManager.Instance.AcceptGift());
+					Assert.Equal(0, Data.TodayGiftTimes);
+					Data.LastGiftTime = rollover;
+					later.Add(GameManager.Instance.AcceptGift());
+					Assert.Equal(1, Data.TodayGiftTimes);
+					Assert.InRange(Data.LastGiftTime, Now - 5, Now);
+				}
+			}
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("TZ", zone);
+			TimeZoneInfo.ClearCachedData();
 		}
 		Assert.Equal(new[] { 60, 120 }, new[] { first.Min(), first.Max() });
 		Assert.Equal(new[] { 110, 120 }, new[] { later.Min(), later.Max() });

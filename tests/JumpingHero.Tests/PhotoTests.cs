@@ -83,7 +83,10 @@ public class PhotoTests : GameTest
 		Swipe(520, 560, 1);
 		Assert.Equal("3/4", Album.LabelPage.text);
 
+		// The rebuild after a delete frees the old cells' sprites and textures.
+		Sprite[] shown = Album.Container.transform.Cast<Transform>().Select(c => c.GetChild(0).GetComponent<Image>().sprite).ToArray();
 		Engine.Click("BtnPhotoDel");
+		Assert.All(shown, s => Assert.True(s == null && s.texture == null));
 		Assert.False(File.Exists(middle));
 		Assert.Equal(new[] { "100", "300" }, LocalDatalManager.Instance.GetPhotoAblumLis());
 		Assert.Equal("3/3", Album.LabelPage.text);

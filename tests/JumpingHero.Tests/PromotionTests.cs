@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
@@ -48,6 +50,43 @@ public class PromotionTests : GameTest
 				m_Server.Kill();
 				m_Server.WaitForExit();
 			}
+			Environment.SetEnvironmentVariable("http_proxy", m_Old);
+		}
+	}
+
+	// Stands as the proxy for a promotion server that answers its config but 404 for its image.
+	sealed class ImageGone : IDisposable
+	{
+		readonly string m_Old = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+
+		public ImageGone()
+		{
+			m_Listener.Start();
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)m_Listener.LocalEndpoint).Port);
+			new Thread(() =>
+			{
+				try { while (true) Answer(m_Listener.AcceptTcpClient()); }
+				catch (SocketException) { }
+			}) { IsBackground = true }.Start();
+		}
+
+		static void Answer(TcpClient client)
+		{
+			using (client)
+			{
+				var reader = new StreamReader(client.GetStream());
+				bool config = reader.ReadLine().Contains(".php");
+				while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+				byte[] body = Encoding.UTF8.GetBytes(config ? "{\"LinkUrl\":\"market://details?id=com.example.OtherGame\",\"ImageUrl\":\"http://promotion.example/gone.png\",\"bundleId\":\"com.example.OtherGame\"}" : "gone");
+				client.GetStream().Write(Encoding.ASCII.GetBytes((config ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
+				client.GetStream().Write(body);
+			}
+		}
+
+		public void Dispose()
+		{
+			m_Listener.Stop();
 			Environment.SetEnvironmentVariable("http_proxy", m_Old);
 		}
 	}
@@ -108,6 +147,13 @@ public class PromotionTests : GameTest
 			Assert.True(UIManager.Instance.PanelGameHome.activeSelf);
 			Assert.True(Home.ImgShare.activeSelf);
 			Assert.Empty(Errors());
+		}
+		using (new ImageGone())
+		{
+			Start();
+			Assert.Contains("LoadRemoteImage--->download failed", Engine.Log);
+			Assert.False(Offered);
+			Assert.Empty(Directory.GetFiles(DataPath, "*.png"));
 		}
 		using (new Proxy(true))
 		{
