@@ -78,13 +78,13 @@ public class ConfigManager : MonoBehaviour
 		// each list ordered by ascending DestNum.
 		AchievementsHT = new Hashtable ();
 
-		List<Hashtable> scoresList = new List<Hashtable> ();
-		scoresList.Add (GetAchievementsHT ("gapjump.achieve007", "CgkIneay1t8BEAIQCA", "50"));
-		scoresList.Add (GetAchievementsHT ("gapjump.achieve008", "CgkIneay1t8BEAIQCQ", "100"));
-		scoresList.Add (GetAchievementsHT ("gapjump.achieve009", "CgkIneay1t8BEAIQCg", "200"));
-		scoresList.Add (GetAchievementsHT ("gapjump.achieve010", "CgkIneay1t8BEAIQCw", "500"));
-		scoresList.Add (GetAchievementsHT ("gapjump.achieve011", "CgkIneay1t8BEAIQDA", "1000"));
-		AchievementsHT.Add ("typeGamesList", scoresList);
+		List<Hashtable> gamesList = new List<Hashtable> ();
+		gamesList.Add (GetAchievementsHT ("gapjump.achieve007", "CgkIneay1t8BEAIQCA", "50"));
+		gamesList.Add (GetAchievementsHT ("gapjump.achieve008", "CgkIneay1t8BEAIQCQ", "100"));
+		gamesList.Add (GetAchievementsHT ("gapjump.achieve009", "CgkIneay1t8BEAIQCg", "200"));
+		gamesList.Add (GetAchievementsHT ("gapjump.achieve010", "CgkIneay1t8BEAIQCw", "500"));
+		gamesList.Add (GetAchievementsHT ("gapjump.achieve011", "CgkIneay1t8BEAIQDA", "1000"));
+		AchievementsHT.Add ("typeGamesList", gamesList);
 
 		List<Hashtable> checkPointList = new List<Hashtable> ();
 		checkPointList.Add (GetAchievementsHT ("gapjump.achieve001", "CgkIneay1t8BEAIQAg", "20"));

@@ -67,11 +67,11 @@ public class DialogueBubble : MonoBehaviour
 	{
 		Vector3 position = Camera.main.transform.position;
 
-		// This is half the visible width, not a height. For example, size 5 and aspect 0.5625 give
+		// Half the visible width. For example, size 5 and aspect 0.5625 give
 		// 2.8125 units each side. The edges are taken once, from the camera position at Start.
-		float height = Camera.main.aspect * Camera.main.orthographicSize;
-		m_ScreenRightEdge = position.x + height;
-		m_ScreenLeftEdge = position.x - height;
+		float halfWidth = Camera.main.aspect * Camera.main.orthographicSize;
+		m_ScreenRightEdge = position.x + halfWidth;
+		m_ScreenLeftEdge = position.x - halfWidth;
 	}
 
 	void Update ()

@@ -70,7 +70,7 @@ public class Ground : MonoBehaviour
 
 		// Keeps the new ground's right edge within one screen width of the previous ground's left
 		// edge.
-		rightLimit = lastGroundGo.transform.GetComponent<Ground> ().Left.position.x * 100 + +screenWidth - (Right.position.x - transform.position.x) * 100;
+		rightLimit = lastGroundGo.transform.GetComponent<Ground> ().Left.position.x * 100 + screenWidth - (Right.position.x - transform.position.x) * 100;
 
 		float randomValue = UnityEngine.Random.Range (leftLimit, rightLimit) * 0.01f;
 

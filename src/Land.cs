@@ -58,15 +58,15 @@ public class Land : MonoBehaviour
 
 	private void CreateRedGo ()
 	{
-		GameObject uiObject = Instantiate (RedPoint, new Vector3 (0, 0, 0), Quaternion.identity) as GameObject;
+		GameObject redPoint = Instantiate (RedPoint, new Vector3 (0, 0, 0), Quaternion.identity) as GameObject;
 
-		uiObject.transform.parent = this.transform;
+		redPoint.transform.parent = this.transform;
 
 		// The marker's centre is placed half its height below position.y plus the land sprite's
 		// height.
-		uiObject.transform.position = new Vector3 (transform.position.x, transform.position.y + GetComponent<SpriteRenderer> ()
-		                                          .bounds.size.y - uiObject.GetComponent<SpriteRenderer> ().bounds.size.y * 0.5f, 0);
-		RedPoint = uiObject;
+		redPoint.transform.position = new Vector3 (transform.position.x, transform.position.y + GetComponent<SpriteRenderer> ()
+		                                          .bounds.size.y - redPoint.GetComponent<SpriteRenderer> ().bounds.size.y * 0.5f, 0);
+		RedPoint = redPoint;
 
 		// The child must be named "LandTrigger". It receives the spawned marker, not the prefab,
 		// so KillSelf removes the right object.
@@ -74,8 +74,8 @@ public class Land : MonoBehaviour
 
 		//adjust RedPoint scale
 
-		Vector3 scale_1 = uiObject.transform.localScale;
-		scale_1.x = scale_1.x / transform.localScale.x;
+		Vector3 redPointScale = redPoint.transform.localScale;
+		redPointScale.x = redPointScale.x / transform.localScale.x;
 	}
 
 	private void AdjustScale ()

@@ -352,7 +352,7 @@ public class LayerPhotoAlbum : MonoBehaviour
         Debug.Log("Container's transform is " + m_ContainerTransform.position + "===" + curName);
         // Page 3 on a 1080-wide screen targets the initial x minus 2160. Speed is fixed at 800, so
         // longer jumps take longer.
-        iTween.MoveTo(Container, iTween.Hash("x", (float)( ContainerInitPosX - Screen.width * ( m_CurPage - 1)), "easeType", "easeOutExpo", "speed", 800));
+        iTween.MoveTo(Container, iTween.Hash("x", ContainerInitPosX - Screen.width * ( m_CurPage - 1), "easeType", "easeOutExpo", "speed", 800));
         LabelPage.text = m_CurPage + "/" + m_TotalPage;
     }
     Sprite GetSpriteByImagePath(string path)

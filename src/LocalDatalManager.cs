@@ -167,8 +167,7 @@ public class LocalDatalManager : MonoBehaviour
         string s = ObscuredPrefs.GetString(KPhotoAblum);
         // Split on an empty string yields one empty element, so a new album reports Length 1, not
         // 0.
-        string[] lis = s.Split(',');
-        return lis;
+        return s.Split(',');
     }
 
     public void AddPhotoAblumLis(string v)
@@ -204,7 +203,6 @@ public class LocalDatalManager : MonoBehaviour
         // Rebuilds the list without every entry equal to v; duplicates are all removed.
         string[] oldValue = Instance.GetPhotoAblumLis();
         string s = string.Empty;
-        int idx = 0;
         foreach (string item in oldValue)
         {
             if (item != v)
@@ -218,7 +216,6 @@ public class LocalDatalManager : MonoBehaviour
                     s = item;
                 }
             }
-            idx++;
         }
         ObscuredPrefs.SetString(KPhotoAblum, s);
     }
@@ -226,7 +223,6 @@ public class LocalDatalManager : MonoBehaviour
     public void AddPromotionList(string v)
     {
         string s = ObscuredPrefs.GetString(KHasPromotionApps);
-        string[] lis = s.Split(',');
         if (s.Length > 0)
         {
             s = s + ',' + v;
@@ -367,9 +363,8 @@ public class LocalDatalManager : MonoBehaviour
     /// </summary>
     public int GetGiftWaitTime()
     {
-        int todayGiftTimes = Instance.TodayGiftTimes;
         int result;
-        switch (todayGiftTimes)
+        switch (Instance.TodayGiftTimes)
         {
             case 0:
                 result = 5 * 60;

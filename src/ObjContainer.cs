@@ -12,9 +12,9 @@ public class ObjContainer : MonoBehaviour
     public GameObject RedPoint;
 
     private float m_BlockSelfRota;
-    private Quaternion q;
-    private Color c;
-    private Quaternion q1;
+    private Quaternion m_ForceBlockRotation;
+    private Color m_ForceBlockColor;
+    private Quaternion m_ForceBlockSelfRotation;
 
     void Awake()
     {
@@ -31,9 +31,9 @@ public class ObjContainer : MonoBehaviour
     {
         // Cached once so per-frame updates reuse them instead of reading the transform and
         // renderer each call.
-        q = Quaternion.identity;
-        c = ForceBlockSpriteRenderer.color;
-        q1 = ForceBlockSelfTransform.localRotation;
+        m_ForceBlockRotation = Quaternion.identity;
+        m_ForceBlockColor = ForceBlockSpriteRenderer.color;
+        m_ForceBlockSelfRotation = ForceBlockSelfTransform.localRotation;
     }
 
     public void ResetFrontBlock()
@@ -59,17 +59,17 @@ public class ObjContainer : MonoBehaviour
     {
         // Force from 0 to forceMax maps to 0 to -180 degrees and alpha 0 to 1; half force gives
         // -90 degrees and alpha 0.5. forceMax must be nonzero.
-        q.eulerAngles = new Vector3(0, 0, -180f * (force / forceMax));    
-        ForceBlockTransform.rotation = q;
+        m_ForceBlockRotation.eulerAngles = new Vector3(0, 0, -180f * (force / forceMax));    
+        ForceBlockTransform.rotation = m_ForceBlockRotation;
 
-        c.a = 1f * (force / forceMax);
-        ForceBlockSpriteRenderer.color = c;
+        m_ForceBlockColor.a = 1f * (force / forceMax);
+        ForceBlockSpriteRenderer.color = m_ForceBlockColor;
 
         // Spins at 150 degrees per second independently of force, accumulating until
         // ResetFrontBlock zeroes it.
         m_BlockSelfRota += 150 * Time.deltaTime;
-        q1.eulerAngles = new Vector3(0, 0, -m_BlockSelfRota);
-        ForceBlockSelfTransform.localRotation = q1;
+        m_ForceBlockSelfRotation.eulerAngles = new Vector3(0, 0, -m_BlockSelfRota);
+        ForceBlockSelfTransform.localRotation = m_ForceBlockSelfRotation;
     }
 
     public void ForceBlockOnFly()

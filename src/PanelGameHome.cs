@@ -53,7 +53,7 @@ public class PanelGameHome : MonoBehaviour
 			GameObject btnObj = GameObject.Find(itemName);
 			if (itemType == "Button")
 			{
-				var btn = (btnObj).GetComponent<Button>();
+				var btn = btnObj.GetComponent<Button>();
 				btn.onClick.AddListener(() => { OnClick(btnObj); });
 			}
 		}

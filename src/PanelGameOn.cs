@@ -24,15 +24,14 @@ public class PanelGameOn : MonoBehaviour
 			GameObject btnObj = GameObject.Find(itemName);
 			if (itemType == "Button")
 			{
-				var btn = (btnObj).GetComponent<Button>();
+				var btn = btnObj.GetComponent<Button>();
 				btn.onClick.AddListener(() => { OnClick(btnObj); });
 			}
 		}
 
 		LabelPerfect.GetComponent<Text>().CrossFadeAlpha(0, 0, false);
 		LabelTutTips.CrossFadeAlpha(1, 0, false);
-		Vector3 watchPosition = SkyGlowTransform.transform.position;
-		LabelScoreText.gameObject.transform.position = (SkyGlowTransform).transform.position;
+		LabelScoreText.gameObject.transform.position = SkyGlowTransform.transform.position;
 	}
 	
 	void Update()

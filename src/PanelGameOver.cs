@@ -494,12 +494,12 @@ public class PanelGameOver : MonoBehaviour
     }
 
     /// <summary>
-    /// Below 100 coins the prize button is disabled and idles; from 100 it is enabled and plays its
-    /// tip animation.
+    /// Below RollCost coins the prize button is disabled and idles; from RollCost it is enabled and
+    /// plays its tip animation.
     /// </summary>
     void UpdateCoinLabel()
     {
-        if (LocalDatalManager.Instance.Coin < 100)
+        if (LocalDatalManager.Instance.Coin < ConfigManager.Instance.RollCost)
         {
             Debug.Log("Cant enter gacha");
             BtnGaCha.interactable = false;
@@ -540,8 +540,8 @@ public class PanelGameOver : MonoBehaviour
     /// </summary>
     void AcceptGift()
     {
-        int num = GameManager.Instance.AcceptGift();
-        PanelGift.GetComponent<PanelGift>().Show(num);
+        int coinNum = GameManager.Instance.AcceptGift();
+        PanelGift.GetComponent<PanelGift>().Show(coinNum);
         ComputeGiftLeftTime();
         EnableGiftTimeLabel(true);
         UpdateCoinLabel();

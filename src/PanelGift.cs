@@ -127,9 +127,9 @@ public class PanelGift : MonoBehaviour
         m_CanClose = true;
     }
 
-    public void Show(int num)
+    public void Show(int coinNum)
     {
-        CoinNum.text = num + "";
+        CoinNum.text = coinNum + "";
 
         gameObject.SetActive(true);
         UIManager.Instance.LayerCoin.HideAddBtn();

@@ -200,9 +200,9 @@ public class PanelRole : MonoBehaviour
 			this.BtnChooseRight.SetActive(true);
 		}
 
-		Transform firstChild = m_ContainerTransform.GetChild(m_ContainerTransform.childCount-1);
-		Transform lastChild = m_ContainerTransform.GetChild(0);
-		if(firstChild.position.x <= -0.1f || lastChild.position.x >= 0.1f){
+		Transform lastChild = m_ContainerTransform.GetChild(m_ContainerTransform.childCount-1);
+		Transform firstChild = m_ContainerTransform.GetChild(0);
+		if(lastChild.position.x <= -0.1f || firstChild.position.x >= 0.1f){
 
 			if(!this.m_NeedToStop && ! Input.GetMouseButton(0)){
 				Debug.Log("It's time to Stop!!!!");

@@ -52,22 +52,21 @@ public class ScoreManager : MonoBehaviour
 		float leftx = MapGenerator.Instance.CurrentLand.transform.position.x;
 		float rightx = m_TargetLand.transform.position.x;
 
-		// Despite its name, centerx is half the horizontal gap, and midpoint is the center between
-		// the two lands.
-		float centerx = (rightx - leftx) / 2.0f;
-		float midpoint = rightx - centerx;
+		// halfGap is half the horizontal gap, and midpoint is the center between the two lands.
+		float halfGap = (rightx - leftx) / 2.0f;
+		float midpoint = rightx - halfGap;
 
 		// The *100 and *0.01 round trip keeps the spread in hundredths. X falls in the right half
 		// of the gap.
-		float coinPosX = Random.Range((leftx + centerx) * 100, rightx * 100) * 0.01f;
-		// Y follows a semicircle of radius centerx over the gap, measured from the top of the
+		float coinPosX = Random.Range((leftx + halfGap) * 100, rightx * 100) * 0.01f;
+		// Y follows a semicircle of radius halfGap over the gap, measured from the top of the
 		// current land. coinPosX stays within the radius, so the square root argument is not
 		// negative.
-		float standardY = MapGenerator.Instance.CurrentLand.transform.position.y + MapGenerator.Instance.CurrentLand.GetComponent<SpriteRenderer>().bounds.size.y + Mathf.Sqrt(Mathf.Pow(centerx, 2) - Mathf.Pow(coinPosX - midpoint, 2));
+		float standardY = MapGenerator.Instance.CurrentLand.transform.position.y + MapGenerator.Instance.CurrentLand.GetComponent<SpriteRenderer>().bounds.size.y + Mathf.Sqrt(Mathf.Pow(halfGap, 2) - Mathf.Pow(coinPosX - midpoint, 2));
 		// The coin is never lower than 0.45 above the top of the target land.
-		float coinPosYOffset = Mathf.Max(standardY, m_TargetLand.transform.position.y + m_TargetLand.GetComponent<SpriteRenderer>().bounds.size.y + 0.45f);
+		float coinPosY = Mathf.Max(standardY, m_TargetLand.transform.position.y + m_TargetLand.GetComponent<SpriteRenderer>().bounds.size.y + 0.45f);
 
-		m_CoinGo = Instantiate(CoinPrefab, new Vector3(coinPosX, coinPosYOffset, 0), Quaternion.identity) as GameObject;
+		m_CoinGo = Instantiate(CoinPrefab, new Vector3(coinPosX, coinPosY, 0), Quaternion.identity) as GameObject;
 
 		m_CoinGo.transform.parent = MapGenerator.Instance.MoveContainer.transform;
 

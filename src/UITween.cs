@@ -30,17 +30,17 @@ public class UITween : MonoBehaviour
 		targets.Push(target);
 		while (targets.Count!=0) 
 		{
-			GameObject curTag = targets.Pop();                
-			var comps = curTag.GetComponents<Component>();
+			GameObject current = targets.Pop();                
+			var comps = current.GetComponents<Component>();
 			foreach( Component c in comps )
 			{
 				Debug.Log((c.name) +" c is Graphic "+ (c is Graphic)+" c is Text "+ (c is Text));
 				if (c is Graphic)
 					allTargets.Add(c as Graphic);
 			}
-			foreach (Transform childTag in curTag.transform)
+			foreach (Transform child in current.transform)
 			{
-				targets.Push(childTag.gameObject);
+				targets.Push(child.gameObject);
 			}
 		}
 		StartCoroutine(WaitAndFade(allTargets, args));
