@@ -114,13 +114,13 @@ public class Ground : MonoBehaviour
 
 	public float GetMinLandPosY ()
 	{
-		List<float> lands = new List<float> ();
+		List<float> landPosYs = new List<float> ();
 
 		foreach (Land land in Lands) {
-			lands.Add (land.PosY);
+			landPosYs.Add (land.PosY);
 		}
 
 		// With an empty Lands list, Mathf.Min returns 0.
-		return Mathf.Min (lands.ToArray ());
+		return Mathf.Min (landPosYs.ToArray ());
 	}
 }
