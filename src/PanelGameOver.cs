@@ -536,14 +536,13 @@ public class PanelGameOver : MonoBehaviour
 
     /// <summary>
     /// GameManager.AcceptGift returns the coin amount that PanelGift displays. Recomputing
-    /// afterwards lets Update resume the countdown.
+    /// afterwards disables the gift button and lets Update resume the countdown.
     /// </summary>
     void AcceptGift()
     {
         int coinNum = GameManager.Instance.AcceptGift();
         PanelGift.GetComponent<PanelGift>().Show(coinNum);
         ComputeGiftLeftTime();
-        EnableGiftTimeLabel(true);
         UpdateCoinLabel();
     }
 
